@@ -1,0 +1,26 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Gem : MonoBehaviour
+{
+	public virtual void Start()
+	{
+		animation.enabled = false;
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void Animate()
+	{
+	}
+
+	public virtual void DeAnimate()
+	{
+	}
+}

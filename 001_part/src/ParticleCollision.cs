@@ -1,0 +1,36 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class ParticleCollision : MonoBehaviour
+{
+	public int damage;
+
+	public ParticleCollision()
+	{
+		damage = 1;
+	}
+
+	/// <summary>
+	/// Damage goes to the hit object's root rigidbody; only roots tagged Player or Missile are
+	/// damaged, and others are ignored.
+	/// </summary>
+	public virtual void OnParticleCollision(GameObject other)
+	{
+		Rigidbody whatIgot = other.transform.root.rigidbody;
+		if ((bool)whatIgot && whatIgot.tag == "Player")
+		{
+			CDamage script = (CDamage)whatIgot.GetComponent(typeof(CDamage));
+			// The shooter's root object is passed so the damage handler knows its source.
+			script.ParticleCollision(transform.root.gameObject, damage);
+		}
+		else if ((bool)whatIgot && whatIgot.tag == "Missile")
+		{
+			Missile script2 = (Missile)whatIgot.GetComponent(typeof(Missile));
+			script2.ParticleCollision(transform.root.gameObject, damage);
+		}
+	}
+}

@@ -242,6 +242,8 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
         if (newDifficulty) resultTextMesh.text += "\n You Unlocked A Difficulty Level";
         if (newTrack) resultTextMesh.text += "\n You Unlocked A New Track    ";
         if (newCar) resultTextMesh.text += "\n You Unlocked A New Car   ";
+        this.StartCoroutine_Auto(this.postScore(UnityEngine.PlayerPrefs.GetString("registeredName"), timeDisplay, sendTrack()));
+        this.StartCoroutine_Auto(this.redundantPostScore(UnityEngine.PlayerPrefs.GetString("registeredName"), timeDisplay, redundantSendTrack()));
         yield return new UnityEngine.WaitForSeconds(0.25f);
     }
     

@@ -51,7 +51,7 @@ public class GameMain : MonoBehaviour {
 	public virtual void ChooseCar() {
 		this.selectCar.changeCarColor(PlayerPrefs.GetInt("BuggyColor"));
 		this.selectCar.changeCarEngine(PlayerPrefs.GetInt("CarAcceleration"), PlayerPrefs.GetInt("CarTopspeed"), PlayerPrefs.GetInt("CarHandling"), PlayerPrefs.GetInt("CarHealth"));
-		this.selectCar.changeMissile(PlayerPrefs.GetInt("MissileDamage"), PlayerPrefs.GetInt("MissileLifespanspan"), PlayerPrefs.GetInt("MissileAccuracy"));
+		this.selectCar.changeMissile(PlayerPrefs.GetInt("MissileDamage"), PlayerPrefs.GetInt("MissileLifespan"), PlayerPrefs.GetInt("MissileAccuracy"));
 		this.selectCar.changeLaser(PlayerPrefs.GetInt("MinigunDamage"), PlayerPrefs.GetInt("MinigunAmmo"), PlayerPrefs.GetInt("MinigunAccuracy"));
 		this.selectCar.changeBoost(PlayerPrefs.GetInt("BoostForce"), PlayerPrefs.GetInt("BoostFuel"), PlayerPrefs.GetInt("BoostDamage"));
 	}
@@ -107,7 +107,7 @@ public class GameMain : MonoBehaviour {
 		//player customization
 		this.selectCar.changeCarColor(PlayerPrefs.GetInt("BuggyColor"));
 		this.selectCar.changeCarEngine(PlayerPrefs.GetInt("CarAcceleration"), PlayerPrefs.GetInt("CarTopspeed"), PlayerPrefs.GetInt("CarHandling"), PlayerPrefs.GetInt("CarHealth"));
-		this.selectCar.changeMissile(PlayerPrefs.GetInt("MissileDamage"), PlayerPrefs.GetInt("MissileLifespanspan"), PlayerPrefs.GetInt("MissileAccuracy"));
+		this.selectCar.changeMissile(PlayerPrefs.GetInt("MissileDamage"), PlayerPrefs.GetInt("MissileLifespan"), PlayerPrefs.GetInt("MissileAccuracy"));
 		this.selectCar.changeLaser(PlayerPrefs.GetInt("MinigunDamage"), PlayerPrefs.GetInt("MinigunAmmo"), PlayerPrefs.GetInt("MinigunAccuracy"));
 		this.selectCar.changeBoost(PlayerPrefs.GetInt("BoostForce"), PlayerPrefs.GetInt("BoostFuel"), PlayerPrefs.GetInt("BoostDamage"));
 		yield return new WaitForSeconds(1.0f);

@@ -50,6 +50,7 @@ public class Missile : MonoBehaviour {
 		
 	public virtual void Fire(GameObject tO, GameObject ownerT, int sDamage, int sLifeSpan, int accuracy) {
 		trackingAccuracy = accuracy;
+		owner = ownerT;
 		damage = sDamage;
 		rocketNoise.SetActive(true);
 		exhaust.enableEmission = true;

@@ -146,7 +146,7 @@ public class HSController: MonoBehaviour {
 		PlayerPrefs.GetInt("MinigunAmmo");
 		PlayerPrefs.GetInt("MinigunAccuracy");
 		PlayerPrefs.GetInt("MissileDamage");
-		PlayerPrefs.GetInt("MissileLifespanspan");
+		PlayerPrefs.GetInt("MissileLifespan");
 		PlayerPrefs.GetInt("MissileAccuracy");
 
 	}

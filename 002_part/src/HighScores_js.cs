@@ -440,6 +440,7 @@ public class HighScores_js : MonoBehaviour
 		WWWForm hsFm = new WWWForm();
 		hsFm.AddField("table", table.databaseName);
 		hsFm.AddField("name", name);
+		hsFm.AddField("score", score);
 		hsFm.AddField("password", password);
 		hsFm.AddField("email", email);
 		hsFm.AddField("updating", updating);

@@ -42,7 +42,7 @@ public static class Program
 		GameObject[] locksShown = null;
 		for (int frame = 1; now < end; frame++)
 		{
-			if (frame >= 9 && frame % 5 == 4 && next < args.Length) Apply(args[next++]);
+			if (frame >= 9 && frame % 10 == 9 && next < args.Length) Apply(args[next++]);
 			if (Scenes.Gas)
 			{
 				Scenes.Gas.tapCount = 1;
@@ -50,6 +50,8 @@ public static class Program
 			}
 			Host.Step(Frame);
 			now += Frame;
+			// The menu and the results run in real time, so that the score server's answers arrive.
+			if (Scenes.Level == 0 || results != null) System.Threading.Thread.Sleep((int)(Frame * 1000));
 			if (Scenes.Level == 0 && Scenes.Locks != locksShown)
 			{
 				locksShown = Scenes.Locks;

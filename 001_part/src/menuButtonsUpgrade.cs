@@ -105,6 +105,13 @@ public class menuButtonsUpgrade : MonoBehaviour
 				arr.Push(8);
 			if (PlayerPrefs.GetInt("T4MAXLVL") > 9)
 				arr.Push(9);
+			// The saved value is a colour id; the cycle below counts positions in arr.
+			for (int i = 0; i < arr.length; i++)
+				if (RuntimeServices.UnboxInt32(arr[i]) == currentColor)
+				{
+					currentColor = i;
+					break;
+				}
 		}
 	}
 

@@ -1,7 +1,8 @@
 // Stand-in for the vehicle-physics asset's CarControl, which can't be had here: it drives its car
 // from its inputs in the plainest way (speed along the car's forward axis from motor and brake
 // input, turning from steer input) and, while fireInput > 0, broadcasts Fire over the car so
-// that the active power-up fires.
+// that the active power-up fires. It drives whatever readUserInput says, and keeps only the
+// speed along the car's forward axis, so a knock upward lasts one frame.
 using UnityEngine;
 
 public class CarControl : MonoBehaviour

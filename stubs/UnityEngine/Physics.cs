@@ -38,26 +38,20 @@ namespace UnityEngine
 
 		internal virtual float Radius { get { return 0.5f; } }
 
-		internal float MaxScale
-		{
-			get { Vector3 s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
-		}
+		internal static float Largest(Vector3 v) { return Math.Max(Math.Abs(v.x), Math.Max(Math.Abs(v.y), Math.Abs(v.z))); }
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
 
-		internal override float Radius
-		{
-			get { Vector3 s = Vector3.Scale(size, transform.lossyScale); return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))) / 2; }
-		}
+		internal override float Radius { get { return Largest(Vector3.Scale(size, transform.lossyScale)) / 2; } }
 	}
 
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		internal override float Radius { get { return radius * MaxScale; } }
+		internal override float Radius { get { return radius * Largest(transform.lossyScale); } }
 	}
 
 	public class PhysicMaterial : Object

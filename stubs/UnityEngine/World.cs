@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static List<GameObject> doomed = new List<GameObject>();
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<Tuple<Type, string, int>, MethodInfo> methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
 		static HashSet<string> logged = new HashSet<string>();
 		internal static int suspended;
 		internal static long frame;
@@ -60,7 +60,7 @@ namespace UnityEngine
 
 		static MethodInfo Method(Type type, string name, int args)
 		{
-			string key = type.FullName + "." + name + "/" + args;
+			Tuple<Type, string, int> key = Tuple.Create(type, name, args);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && found == null; t = t.BaseType)
@@ -69,8 +69,6 @@ namespace UnityEngine
 			methods[key] = found;
 			return found;
 		}
-
-		internal static bool Has(MonoBehaviour mb, string name) { return Method(mb.GetType(), name, 0) != null; }
 
 		/// <summary>Calls a message method if the behaviour has it; one that returns IEnumerator runs as a coroutine. Exceptions are logged, as the engine does.</summary>
 		internal static bool Call(MonoBehaviour mb, string name, params object[] args)

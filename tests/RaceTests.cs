@@ -6,12 +6,6 @@ using Xunit;
 /// <summary>The race scene (level 2): start, AI, controls, position, finish, gems and power-ups.</summary>
 public class RaceTests : GameTest
 {
-	public class AnimateProbe : MonoBehaviour
-	{
-		public int calls;
-		public void Animate() { calls++; }
-	}
-
 	public RaceTests()
 	{
 		PlayerPrefs.SetInt("FirstRace", 1);
@@ -53,6 +47,7 @@ public class RaceTests : GameTest
 		PlayerPrefs.SetInt("MissileDamage", 6);
 		PlayerPrefs.SetInt("MissileLifespan", 4);
 		PlayerPrefs.SetInt("BuggyColor", 5);
+		PlayerPrefs.SetInt("CarHealth", 4);
 		string[] spots = { "playerSpot", "rightBackSpot", "leftBackSpot", "leftFrontSpot" };
 		Host.LevelLoader = level =>
 		{
@@ -90,6 +85,8 @@ public class RaceTests : GameTest
 		Assert.True(stick.getInput);
 		Assert.All(Scenes.AICars, c => Assert.True(c.GetComponent<CarSettings>().externalInput && c.GetComponent<CarControl>().readUserInput));
 		Assert.False(Scenes.Player.GetComponent<CarSettings>().externalInput);
+		CDamage damage = Scenes.Player.GetComponent<CDamage>();
+		Assert.Equal(new double[] { 200, 200 }, new[] { damage.health, damage.totalHealth });
 		Run(0.6f);
 		Assert.True(Scenes.Tutorial.activeInHierarchy);
 		Assert.True(Time.timeScale < 0.001f);
@@ -100,6 +97,11 @@ public class RaceTests : GameTest
 		Assert.Equal("", Scenes.Main.countDown.text);
 		Assert.False(Scenes.Tutorial.activeInHierarchy);
 		Assert.Equal(1, Time.timeScale);
+		damage = Scenes.Player.GetComponent<CDamage>();
+		damage.ParticleCollision(Scenes.AICars[0], 50);
+		Assert.Equal(0.75f, damage.healthBar.localScale.x, 3);
+		damage.Out(Scenes.AICars[0]);
+		Assert.Equal(200, damage.health);
 	}
 
 	[Fact]
@@ -125,6 +127,28 @@ public class RaceTests : GameTest
 		Vector3 at = car.transform.position;
 		Assert.Equal(new Vector3(-5, 0.3f, 0), new Vector3(at.x, at.y, (at.z - 10) % 40));
 		Assert.Equal(1, car.transform.forward.z, 3);
+	}
+
+	/// <summary>The car stands (its CarControl off) while a blocker lies on its right ray, then close ahead.</summary>
+	[Fact]
+	public void AIDriving_SteersAwayFromItsRightRayAndReversesFromAHitAhead()
+	{
+		Go();
+		GameObject car = Scenes.AICars[1];
+		CarControl control = car.GetComponent<CarControl>();
+		control.enabled = false;
+		car.rigidbody.velocity = Vector3.zero;
+		Host.Step(Frame);
+		float free = control.steerInput;
+		Transform front = car.transform.Find("Front");
+		GameObject blocker = new GameObject("Blocker");
+		blocker.AddComponent<SphereCollider>().radius = 0.5f;
+		blocker.transform.position = front.position + front.TransformDirection(new Vector3(0.5f, 0, 0.5f)) * 4;
+		Host.Step(Frame);
+		Assert.True(control.steerInput < free - 0.1f);
+		blocker.transform.position = front.position + front.forward * 1.5f;
+		Run(0.5f);
+		Assert.True(control.motorInput < 0);
 	}
 
 	[Fact]
@@ -255,13 +279,22 @@ public class RaceTests : GameTest
 	{
 		Go();
 		GameObject group = GameObject.FindGameObjectsWithTag("GemGroup").Single(g => g.transform.position.z == 100);
-		AnimateProbe probe = group.AddComponent<AnimateProbe>();
+		Component[] gems = group.GetComponentsInChildren(typeof(Animation));
+		Vector3 aiAt = Scenes.AICars[0].transform.position;
+		Scenes.AICars[0].transform.position = new Vector3(5, 0, 100);
+		Host.Step(Frame);
+		Scenes.AICars[0].transform.position = aiAt;
+		Assert.All(gems, g => Assert.False(((Animation)g).enabled));
 		Scenes.Gas.tapCount = 1;
+		RunUntil(() => Scenes.Player.transform.position.z > 90, 30);
+		Assert.All(gems, g => Assert.True(((Animation)g).enabled));
+		Scenes.Player.transform.position = new Vector3(0, 0, 60);
+		Host.Step(Frame);
+		Assert.All(gems, g => Assert.False(((Animation)g).enabled));
 		RunUntil(() => Scenes.Player.transform.position.z > 115, 30);
 		int worth = group.name.StartsWith("GemsA") ? 15 : 30;
 		Assert.Equal(worth, Child<CarGemPickUp>(Scenes.Player, "PlPGem").gemCount);
 		Assert.Equal("x0" + worth, GameObject.Find("gemCount").GetComponent<TextMesh>().text);
-		Assert.True(probe.calls > 0);
 		Assert.Empty(group.GetComponentsInChildren(typeof(Gem)));
 	}
 

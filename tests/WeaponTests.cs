@@ -7,13 +7,14 @@ public class WeaponTests : GameTest
 {
 	GameObject player, ahead;
 
-	/// <summary>The race after GO (no tutorial), AI drivers off so the cars stand, the first AI car moved 20 ahead of the player; build adds to the scene.</summary>
+	/// <summary>The race after GO (no tutorial), AI drivers off so the cars stand, every car at 100 health of 100, the first AI car moved 20 ahead of the player; build adds to the scene.</summary>
 	void Race(Action build = null)
 	{
 		PlayerPrefs.SetInt("FirstRace", 1);
 		Host.LevelLoader = level => { Scenes.Load(level); if (build != null) build(); };
 		Host.LoadLevel(2);
 		foreach (GameObject car in Scenes.AICars) car.GetComponent<CarExternalInputAI>().enabled = false;
+		foreach (GameObject car in GameObject.FindGameObjectsWithTag("Player")) Damage(car).health = Damage(car).totalHealth = 100;
 		Run(2.6f);
 		player = Scenes.Player;
 		ahead = Scenes.AICars[0];

@@ -28,8 +28,6 @@ public class CDamage : MonoBehaviour {
 	public virtual void Start () {
 	
 	// Missile and particle damage use health; mine damage uses only the bar scale.
-	health = 100;
-	totalHealth = 100;
 	carGems = (CarGemPickUp)gemPickupGO.GetComponent(typeof(CarGemPickUp));
 	settings = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
 	

@@ -82,6 +82,7 @@ public class CarExternalInputAI : CarExternalInput
 	public virtual void Update()
 	{
 		NavigateTowardsWaypoint();
+		AvoidObstacles();
 		CheckIfStuck();
 		ApplyInput();
 	}

@@ -18,9 +18,11 @@ public class Gem : MonoBehaviour
 
 	public virtual void Animate()
 	{
+		animation.enabled = true;
 	}
 
 	public virtual void DeAnimate()
 	{
+		animation.enabled = false;
 	}
 }

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The start: plays the engine's part. Loads the menu, applies the command line's input a few
-/// frames apart (click:NAME, type:LABEL=TEXT, press:TEXT), holds the player's gas and fire in the
-/// race and runs frames of 1/30 s until the race results show or 300 s have passed. Prints each
+/// The start: plays the engine's part. Plays the intro until Tommy has launched (3 s), skips it
+/// to the menu, applies the command line's input a few frames apart (click:NAME,
+/// send:OBJECT.MESSAGE, type:LABEL=TEXT, press:TEXT), holds the player's gas and fire in the
+/// race and runs frames of 1/30 s until the race results show or 300 s have passed; a run that
+/// starts no race ends a few seconds after its last input. Prints each
 /// text as it changes (per-frame texts at most once a second, the race timer every 10 s) and the
 /// GUI's labels as they change.
 /// </summary>
@@ -13,6 +15,8 @@ public static class Program
 {
 	const float Frame = 1 / 30f;
 	const float MaxTime = 300;
+	/// <summary>How long a run that starts no race goes on after its last input, for the score server's answers.</summary>
+	const float Linger = 5;
 	static readonly string[] resultNames = { "kills", "deaths", "place", "bonus gems", "gems", "multiplier", "race total", "total gems", "time" };
 
 	class Shown
@@ -35,7 +39,12 @@ public static class Program
 			Scenes.Load(level);
 		};
 		Host.TextChanged += Changed;
-		Host.LoadLevel(0);
+		Host.LoadLevel("Intro");
+		GameObject tommy = GameObject.Find("Tommy");
+		for (; now < 3; now += Frame) Host.Step(Frame);
+		Console.WriteLine("Tommy has risen " + tommy.transform.position.y.ToString("0.00") + " (skipping the intro)");
+		GameObject.Find("Skip").SendMessage("load");
+		bool raced = false;
 		int next = 0;
 		float end = MaxTime;
 		string gui = "";
@@ -64,6 +73,9 @@ public static class Program
 			if (guiNow != gui) Console.WriteLine("GUI: " + (guiNow == "" ? "(none)" : guiNow));
 			gui = guiNow;
 			Flush(false);
+			raced |= Scenes.Level == 2;
+			if (!raced && next == args.Length && end == MaxTime) end = now + Linger;
+			if (raced && results == null) end = MaxTime;
 			if (results != null && end == MaxTime) end = now + 1;
 			if (Scenes.Tutorial && Scenes.Tutorial.activeInHierarchy)
 			{
@@ -74,7 +86,7 @@ public static class Program
 		Flush(true);
 		if (results == null)
 		{
-			Console.WriteLine("No race results after " + MaxTime + " s.");
+			Console.WriteLine(raced ? "No race results after " + MaxTime + " s." : "No race started.");
 			return;
 		}
 		Console.WriteLine("Race results:");
@@ -89,10 +101,16 @@ public static class Program
 		int colon = command.IndexOf(':');
 		string kind = colon < 0 ? command : command.Substring(0, colon);
 		string value = colon < 0 ? "" : command.Substring(colon + 1);
-		if (kind == "click")
+		if (kind == "click" || (kind == "send" && value.Contains(".")))
 		{
+			string message = "OnMouseDown";
+			if (kind == "send")
+			{
+				message = value.Substring(value.LastIndexOf('.') + 1);
+				value = value.Substring(0, value.LastIndexOf('.'));
+			}
 			GameObject target = GameObject.Find(value);
-			if (target) target.SendMessage("OnMouseDown");
+			if (target) target.SendMessage(message);
 			else Console.WriteLine("no active object named " + value);
 		}
 		else if (kind == "type" && value.Contains("="))
@@ -100,7 +118,7 @@ public static class Program
 		else if (kind == "press")
 			Host.Press(value);
 		else
-			Console.WriteLine("unknown input " + command + " (click:NAME, type:LABEL=TEXT, press:TEXT)");
+			Console.WriteLine("unknown input " + command + " (click:NAME, send:OBJECT.MESSAGE, type:LABEL=TEXT, press:TEXT)");
 	}
 
 	/// <summary>Prints a text at once, unless it changes every frame: then at most once a second (the timer every 10 s).</summary>

@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The scenes, as the engine would load them: the menu (level 0, "0CarSelect") and the race
-/// (level 2), built in code with the names, tags, components and inspector fields that the scripts
+/// The scenes, as the engine would load them: the intro ("Intro"), the menu (level 0,
+/// "0CarSelect") and the race (level 2), built in code with the names, tags, components and inspector fields that the scripts
 /// look up or are handed. Art is left as blank placeholders. The track runs straight along +z.
 /// </summary>
 public static class Scenes
@@ -12,6 +12,7 @@ public static class Scenes
 	/// <summary>The last position waypoint; the warning line and the finish line lie before it.</summary>
 	public const float Length = 1200;
 
+	/// <summary>-1 for the intro, else the level's number.</summary>
 	public static int Level { get; private set; }
 	public static GameMain Main { get; private set; }
 
@@ -44,9 +45,21 @@ public static class Scenes
 		GameObject explosion = Obj("Explosion");
 		explosion.AddComponent<EffectSequencer>();
 		missile = MissilePrefab(Host.Prefab(explosion).GetComponent<EffectSequencer>());
-		if (level.Equals(0) || level.Equals("0CarSelect")) { Level = 0; Menu(); }
+		if (level.Equals("Intro")) { Level = -1; Intro(); }
+		else if (level.Equals(0) || level.Equals("0CarSelect")) { Level = 0; Menu(); }
 		else if (level.Equals(2)) { Level = 2; Race(); }
 		else throw new System.ArgumentException("No scene for level " + level);
+	}
+
+	//========================================
+	/// <summary>Tommy, who launches after his sound, and the skip that loads the menu ("Skip": its load message).</summary>
+	static void Intro()
+	{
+		GameObject tommy = Obj("Tommy");
+		tommy.AddComponent<AudioSource>();
+		tommy.AddComponent<Rigidbody>();
+		tommy.AddComponent<TommyLaunch>();
+		Obj("Skip").AddComponent<loadIntro>();
 	}
 
 	//========================================

@@ -160,16 +160,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void IntroLaunchesTommyAndLoadsTheMenu()
 	{
-		Host.LevelLoader = level =>
-		{
-			if (!level.Equals(99)) { Scenes.Load(level); return; }
-			new GameObject("Intro").AddComponent<loadIntro>();
-			GameObject go = new GameObject("Tommy");
-			go.AddComponent<AudioSource>();
-			go.AddComponent<Rigidbody>();
-			go.AddComponent<TommyLaunch>();
-		};
-		Host.LoadLevel(99);
+		Host.LoadLevel("Intro");
 		GameObject tommy = GameObject.Find("Tommy");
 		Run(2.1f);
 		Assert.False(tommy.audio.isPlaying);
@@ -179,7 +170,7 @@ public class MenuTests : GameTest
 		float speed = tommy.rigidbody.velocity.y;
 		Host.Step(Frame);
 		Assert.True(speed > 0 && tommy.rigidbody.velocity.y > speed);
-		GameObject.Find("Intro").SendMessage("load");
+		GameObject.Find("Skip").SendMessage("load");
 		Host.Step(Frame);
 		Assert.Equal("0CarSelect", Host.Level);
 		Assert.Equal(0, Scenes.Level);

@@ -48,7 +48,7 @@ public static class Program
 		int next = 0;
 		float end = MaxTime;
 		string gui = "";
-		GameObject[] locksShown = null;
+		GameObject[] locksSeen = null, locksShown = null;
 		for (int frame = 1; now < end; frame++)
 		{
 			if (frame >= 9 && frame % 10 == 9 && next < args.Length) Apply(args[next++]);
@@ -61,14 +61,16 @@ public static class Program
 			now += Frame;
 			// The menu and the results run in real time, so that the score server's answers arrive.
 			if (Scenes.Level == 0 || results != null) System.Threading.Thread.Sleep((int)(Frame * 1000));
-			if (Scenes.Level == 0 && Scenes.Locks != locksShown)
+			// The menu's tracks set their locks in Start, so the line waits for the menu's first frame.
+			if (Scenes.Level == 0 && Scenes.Locks == locksSeen && locksSeen != locksShown)
 			{
-				locksShown = Scenes.Locks;
+				locksShown = locksSeen;
 				string open = "track1";
 				for (int i = 0; i < locksShown.Length; i++)
 					if (!locksShown[i].activeInHierarchy) open += ", track" + (i + 2);
 				Console.WriteLine("Open tracks: " + open);
 			}
+			locksSeen = Scenes.Locks;
 			string guiNow = string.Join(" | ", Host.GuiShown.ConvertAll(s => s.Trim() == "" ? "(empty)" : s.Trim()));
 			if (guiNow != gui) Console.WriteLine("GUI: " + (guiNow == "" ? "(none)" : guiNow));
 			gui = guiNow;

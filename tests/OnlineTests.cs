@@ -116,6 +116,8 @@ public class OnlineTests : GameTest
 		HighScores_js before = scores;
 		Login(name, "pw");
 		Shown("Log In Complete");
+		// One frame longer than the wait before the reload, taken before the answers come: a slow network.
+		Host.Step(1.1f);
 		PlayUntil(() => before == null);
 		Assert.Equal(7, PlayerPrefs.GetInt("MissileLifespan"));
 		Assert.Equal(name, PlayerPrefs.GetString("registeredName"));

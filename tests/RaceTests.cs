@@ -107,6 +107,9 @@ public class RaceTests : GameTest
 	[Fact]
 	public void AIDriving_FollowsItsLaneFiresAndIsResetWhenStuck()
 	{
+		Host.LoadLevel(2);
+		Host.Step(Frame);
+		Assert.Null(Record.Exception(Scenes.AICars[0].GetComponent<CarExternalInputAI>().Update));
 		Go();
 		GameObject car = Scenes.AICars[1];
 		CarControl control = car.GetComponent<CarControl>();
@@ -149,6 +152,12 @@ public class RaceTests : GameTest
 		blocker.transform.position = front.position + front.forward * 1.5f;
 		Run(0.5f);
 		Assert.True(control.motorInput < 0);
+
+		Object.Destroy(blocker);
+		car.transform.localEulerAngles += new Vector3(0, 180, 0);
+		Host.Step(Frame);
+		Assert.Equal(0.9f, control.brakeInput);
+		Assert.False(car.GetComponent<CarSettings>().tc);
 	}
 
 	[Fact]
@@ -199,6 +208,13 @@ public class RaceTests : GameTest
 		Assert.False(GameObject.FindWithTag("FinishLine").collider.enabled);
 
 		Scenes.Player.transform.position = new Vector3(30, 0, 20);
+		for (int i = 0; i < 450; i++)
+		{
+			// Tilted, but upright for frame 200: never over 250 tilted frames in a row, so not flipped.
+			Scenes.Player.transform.localEulerAngles = new Vector3(0, 90, i == 200 ? 0 : 180);
+			Host.Step(Frame);
+		}
+		Assert.Equal(30, Scenes.Player.transform.position.x, 3);
 		Scenes.Player.transform.localEulerAngles = new Vector3(0, 90, 180);
 		Host.KeysDown.Add(KeyCode.Return);
 		Host.Step(Frame);
@@ -240,6 +256,7 @@ public class RaceTests : GameTest
 	[InlineData(3, 6, 6, 7, "chocSpider")]
 	[InlineData(0, 1, 3, 3, null)]
 	[InlineData(1, 9, 9, 9, null)]
+	[InlineData(3, 9, 9, 10, "goldSpider")]
 	public void Win_UnlocksTheTracksNextLevelTrackAndCar(int route, int cur, int max, int newMax, string car)
 	{
 		string track = "T" + (route + 1);

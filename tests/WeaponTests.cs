@@ -183,6 +183,22 @@ public class WeaponTests : GameTest
 		Assert.Equal("Boost \n191", Display());
 	}
 
+	[Fact]
+	public void BoostWithoutASoundStillHidesThePowerUpsWhenItsFuelIsSpent()
+	{
+		GameObject powerUps = new GameObject("PowerUps");
+		powerUps.AddComponent<CarSettings>();
+		powerUps.AddComponent<Animation>();
+		GameObject booster = new GameObject("Booster");
+		booster.transform.parent = powerUps.transform;
+		Boost boost = booster.AddComponent<Boost>();
+		boost.PowerUps = powerUps;
+		boost.exhaust = booster.AddComponent<ParticleSystem>();
+		boost.ammoCountMax = 0;
+		Run(0.1f);
+		Assert.False(powerUps.activeInHierarchy);
+	}
+
 	[Theory]
 	[InlineData("MiniGun", 250)]
 	[InlineData("Booster", 200)]
@@ -224,6 +240,7 @@ public class WeaponTests : GameTest
 	public void CarTouchingTheBoundaryRespawnsAtItsStart()
 	{
 		Race();
+		Damage(ahead).ParticleCollision(player, 60);
 		ahead.transform.position = new Vector3(0, 0, -497);
 		Run(2 * Frame);
 		Assert.False(ahead.activeInHierarchy);
@@ -231,6 +248,8 @@ public class WeaponTests : GameTest
 		Run(2.1f);
 		Assert.True(ahead.activeInHierarchy);
 		Assert.Equal(Damage(ahead).startPosition.position, ahead.transform.position);
+		Assert.Equal(100, Damage(ahead).health);
+		Assert.Equal(1, Bar(ahead));
 	}
 
 	[Theory]

@@ -35,6 +35,8 @@ public class Boost : MonoBehaviour
 
 	private bool isPlayer;
 
+	private bool ending;
+
 	private GameObject crossHairObject;
 
 	public Boost()
@@ -62,6 +64,7 @@ public class Boost : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		ammoCount = ammoCountMax;
+		ending = false;
 		if (isPlayer)
 			weaponDisplay.text = RuntimeServices.op_Addition("Boost \n", ammoCount);
 	}
@@ -80,12 +83,15 @@ public class Boost : MonoBehaviour
 		else
 		{
 			exhaust.enableEmission = false;
-			audio.Stop();
+			if ((bool)audio)
+				audio.Stop();
 		}
-		// This check runs every frame while charges stay at zero, so end can start more than once
-		// before the object is deactivated.
-		if (ammoCount <= 0)
+		// end starts once; the next enable allows it again.
+		if (ammoCount <= 0 && !ending)
+		{
+			ending = true;
 			StartCoroutine_Auto(end());
+		}
 	}
 
 	public virtual IEnumerator end()

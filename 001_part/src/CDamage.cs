@@ -140,6 +140,7 @@ public class CDamage : MonoBehaviour {
 		Vector3 barScale = healthBar.transform.localScale;
 		barScale.x = 1;
 		healthBar.transform.localScale = barScale;
+		health = totalHealth;
 		
 		// HUD children are detached so they stay active while this object is disabled.
 		playerPosition.transform.parent = null;

@@ -81,6 +81,9 @@ public class CarExternalInputAI : CarExternalInput
 	
 	public virtual void Update()
 	{
+		// No driving until GetWaypoints has filled the waypoints.
+		if(waypoints == null)
+		return;
 		NavigateTowardsWaypoint();
 		AvoidObstacles();
 		CheckIfStuck();
@@ -230,10 +233,12 @@ public class CarExternalInputAI : CarExternalInput
 		}
 		
 		
-		// Runs unconditionally, so brake and traction control are always cleared here, including
-		// after a sharp turn.
+		// Otherwise brake and traction control are cleared.
+		else
+		{
 		m_targetBrake = 0;
 		settingsM.tc = true;
+		}
 		
 		
 		//waypoint position penalty

@@ -97,7 +97,7 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
         if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Return) && isPlayer) flipCar();
         if (speedoMeterNeedle) {
             parZ = transform.parent.transform.rotation.z;
-            if (UnityEngine.Mathf.Abs(parZ) > 0.5) flipCount++;
+            if (UnityEngine.Mathf.Abs(parZ) > 0.5) flipCount++; else flipCount = 0;
             if (flipCount > 250) {
                 flipCar();
                 flipCount = 0;
@@ -371,7 +371,7 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
         }
         if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 3) {
             if (UnityEngine.PlayerPrefs.GetInt("T4CURLVL") == UnityEngine.PlayerPrefs.GetInt("T4MAXLVL")) {
-                if (UnityEngine.PlayerPrefs.GetInt("T4MAXLVL") < 9) {
+                if (UnityEngine.PlayerPrefs.GetInt("T4MAXLVL") < 10) {
                     UnityEngine.PlayerPrefs.SetInt("AILevel", UnityEngine.PlayerPrefs.GetInt("AILevel") + 1);
                     newDifficulty = true;
                     UnityEngine.MonoBehaviour.print("t4maxlvl = +1");

@@ -20,6 +20,7 @@ public class miniGunLaser : MonoBehaviour {
 	public GUITexture crossHairs;
 	public Transform target;
 	private bool isPlayer;
+	private bool ending;
 	public GameObject weaponDisplayGO;
 	public TextMesh weaponDisplay;
 		
@@ -46,6 +47,7 @@ public class miniGunLaser : MonoBehaviour {
 	/// </summary>
 	public virtual void OnEnable() {
 		ammoCount = maxAmmoCount;
+		ending = false;
 		if( isPlayer ) weaponDisplay.text = "Minigun \n" + ammoCount;
 	}
 		
@@ -70,7 +72,7 @@ public class miniGunLaser : MonoBehaviour {
 			LaserB.emit = false;
 			LaserD.emit = false;
 		}
-		if( ammoCount <= 0 ) StartCoroutine(end());
+		if( ammoCount <= 0 && !ending ) { ending = true; StartCoroutine(end()); }
 	}
 		
 	public virtual IEnumerator end() {

@@ -65,6 +65,7 @@ public class HighScores_js : MonoBehaviour
 	private string status = string.Empty;
 	private int runningHsServer;
 	private int runningTrack;
+	private int pendingUpgrades;
 	public GUISkin skin;
 	public virtual IEnumerator DatabaseTools(int mode, Mode[] tables)
 	{
@@ -164,9 +165,9 @@ public class HighScores_js : MonoBehaviour
 		if (hs.text != "Not Found" && !hs.text.Contains("Query failed"))
 		{
 			string[] userData = hs.text.Split(new char[]{':'});
-			if (userData[1] != null)
+			if (userData.Length > 1)
 				serverRank = int.Parse(userData[1]);
-			if (userData[2] != null)
+			if (userData.Length > 2)
 				serverScore = int.Parse(userData[2]);
 		}
 		else if (hs.text == "Not Found")
@@ -210,6 +211,7 @@ public class HighScores_js : MonoBehaviour
 	}
 	public virtual IEnumerator getUpgrade(string upgradeName, string userName)
 	{
+		pendingUpgrades++;
 		WWWForm rsFm = new WWWForm();
 		rsFm.AddField("name", userName);
 		rsFm.AddField("upgradeName", upgradeName);
@@ -217,6 +219,7 @@ public class HighScores_js : MonoBehaviour
 		WWW rs = new WWW(getUpgradeURL, rsFm);
 		yield return rs;
 		PlayerPrefs.SetInt(upgradeName, UnityScript.Lang.UnityBuiltins.parseInt(rs.text));
+		pendingUpgrades--;
 		yield break;
 	}
 	public virtual IEnumerator getUpgrades()
@@ -242,6 +245,8 @@ public class HighScores_js : MonoBehaviour
 		StartCoroutine_Auto(getUpgrade("T4MAXLVL", name));
 		StartCoroutine_Auto(getUpgrade("HighestLevel", name));
 		yield return new WaitForSeconds((float)1);
+		while (pendingUpgrades > 0)
+			yield return null;
 		Application.LoadLevel(0);
 		yield break;
 	}
@@ -456,6 +461,8 @@ public class HighScores_js : MonoBehaviour
 			else
 				status = "New " + table.displayName + " Score Submitted";
 		}
+		else
+			status = "Error Occured";
 		runningHsServer = 0;
 		yield return new WaitForSeconds((float)1);
 		SynchTable();
@@ -518,7 +525,8 @@ public class HighScores_js : MonoBehaviour
 			GUILayout.Label(serverHighScoreName, new GUILayoutOption[]{GUILayout.Width((float)148)});
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal((GUIStyle)"box");
-			GUILayout.Label("Enter Password:   ", new GUILayoutOption[]{GUILayout.Width((float)233)});
+			GUILayout.Label("Enter Password:   ");
+			serverHighScorePassword = GUILayout.PasswordField(serverHighScorePassword, '*', 10, new GUILayoutOption[]{GUILayout.Width((float)134)});
 			GUILayout.EndHorizontal();
 		}
 		else

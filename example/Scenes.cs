@@ -91,7 +91,7 @@ public static class Scenes
 		car.LaserAcc = Bar(menuMinigun, "minigunAccuracy", out car.MinigunAccuracy);
 		GameObject menuMissile = Obj("menuMissile", menus);
 		car.misDam = Bar(menuMissile, "missileDamage", out car.missileDamage);
-		car.misLif = Bar(menuMissile, "missileLifespan", out car.MissileLifespanspanSpan);
+		car.misLif = Bar(menuMissile, "missileLifespan", out car.missileLifespan);
 		car.misAcc = Bar(menuMissile, "missileAccuracy", out car.missileAccuracy);
 		menuBoost.SetActive(false);
 		menuMinigun.SetActive(false);

@@ -38,7 +38,7 @@ public class CarCustomization : MonoBehaviour
     public TextMesh LaserAm;
     public TextMesh LaserAcc;
     public GameObject missileDamage;
-    public GameObject MissileLifespanspanSpan;
+    public GameObject missileLifespan;
     public GameObject missileAccuracy;
     public TextMesh misDam;
     public TextMesh misLif;
@@ -184,7 +184,7 @@ public class CarCustomization : MonoBehaviour
         missleLauncher.trackAccuracy = trackingAccuracy;
         if(selectCar){
             setBarLength(missileDamage, damage);
-            setBarLength(MissileLifespanspanSpan, lifeSpan);
+            setBarLength(missileLifespan, lifeSpan);
             setBarLength(missileAccuracy, trackingAccuracy);
             if(damage < 10)
                 misDam.text = "Upgrade\n" + (200 * (1 + damage));

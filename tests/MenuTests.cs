@@ -107,7 +107,7 @@ public class MenuTests : GameTest
 		foreach (string key in keys) PlayerPrefs.SetInt(key, level);
 		Host.LoadLevel(0);
 		CarCustomization c = Scenes.PreviewCar;
-		GameObject[] bars = { c.carAcceleration, c.carTopSpeed, c.carHandeling, c.carHealth, c.missileDamage, c.MissileLifespanspanSpan, c.missileAccuracy, c.MinigunDamage, c.MinigunAmmo, c.MinigunAccuracy, c.boostAmount, c.boostFuel, c.boostRamDammage };
+		GameObject[] bars = { c.carAcceleration, c.carTopSpeed, c.carHandeling, c.carHealth, c.missileDamage, c.missileLifespan, c.missileAccuracy, c.MinigunDamage, c.MinigunAmmo, c.MinigunAccuracy, c.boostAmount, c.boostFuel, c.boostRamDammage };
 		TextMesh[] prices = { c.carAccelerationBT, c.carTopSpeedBT, c.carHandelingBT, c.carHealthBT, c.misDam, c.misLif, c.misAcc, c.LaserDam, c.LaserAm, c.LaserAcc, c.BForceBuy, c.BFuelBuy, c.BRamDamageBuy };
 		for (int i = 0; i < keys.Length; i++)
 		{

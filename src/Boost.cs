@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -57,7 +55,7 @@ public class Boost : MonoBehaviour
 		{
 			weaponDisplayGO = GameObject.FindWithTag("WeaponDisplay");
 			weaponDisplay = (TextMesh)weaponDisplayGO.GetComponent(typeof(TextMesh));
-			weaponDisplay.text = RuntimeServices.op_Addition("Boost \n", ammoCount);
+			weaponDisplay.text = "Boost \n" + ammoCount;
 		}
 	}
 
@@ -66,7 +64,7 @@ public class Boost : MonoBehaviour
 		ammoCount = ammoCountMax;
 		ending = false;
 		if (isPlayer)
-			weaponDisplay.text = RuntimeServices.op_Addition("Boost \n", ammoCount);
+			weaponDisplay.text = "Boost \n" + ammoCount;
 	}
 
 	public virtual void Update()
@@ -116,6 +114,6 @@ public class Boost : MonoBehaviour
 		ammoCount--;
 		fire = true;
 		if (isPlayer)
-			weaponDisplay.text = RuntimeServices.op_Addition("Boost \n", ammoCount);
+			weaponDisplay.text = "Boost \n" + ammoCount;
 	}
 }

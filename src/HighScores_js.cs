@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -107,7 +105,7 @@ public class menuButtonsUpgrade : MonoBehaviour
 				arr.Push(9);
 			// The saved value is a colour id; the cycle below counts positions in arr.
 			for (int i = 0; i < arr.length; i++)
-				if (RuntimeServices.UnboxInt32(arr[i]) == currentColor)
+				if ((int)arr[i] == currentColor)
 				{
 					currentColor = i;
 					break;
@@ -180,14 +178,14 @@ public class menuButtonsUpgrade : MonoBehaviour
 			{
 				currentColor++;
 				// The stored value is the colour id from arr, not the position in arr.
-				PlayerPrefs.SetInt("BuggyColor", RuntimeServices.UnboxInt32(arr[currentColor]));
-				selectCar.changeCarColor(RuntimeServices.UnboxInt32(arr[currentColor]));
+				PlayerPrefs.SetInt("BuggyColor", (int)arr[currentColor]);
+				selectCar.changeCarColor((int)arr[currentColor]);
 			}
 			else
 			{
 				currentColor = 0;
-				PlayerPrefs.SetInt("BuggyColor", RuntimeServices.UnboxInt32(arr[currentColor]));
-				selectCar.changeCarColor(RuntimeServices.UnboxInt32(arr[currentColor]));
+				PlayerPrefs.SetInt("BuggyColor", (int)arr[currentColor]);
+				selectCar.changeCarColor((int)arr[currentColor]);
 			}
 	}
 }

@@ -1,6 +1,4 @@
 using System;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -17,6 +15,6 @@ public class updateGems : MonoBehaviour
 	public virtual void Update()
 	{
 		// Reads the saved currency every frame so the text follows spending without any event.
-		gemCount.text = RuntimeServices.op_Addition(PlayerPrefs.GetInt("Currency"), string.Empty);
+		gemCount.text = PlayerPrefs.GetInt("Currency") + string.Empty;
 	}
 }

@@ -1,18 +1,8 @@
-// Stand-in for the engine's scripting runtime (Boo.Lang and UnityScript.Lang), which can't be
-// had here: the helpers that the scripts converted from UnityScript call.
+// Stand-in for the engine's scripting runtime (UnityScript.Lang), which can't be had here: the
+// helpers that the scripts converted from UnityScript call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static string op_Addition(string lhs, int rhs) { return lhs + rhs; }
-		public static string op_Addition(int lhs, string rhs) { return lhs + rhs; }
-		public static int UnboxInt32(object o) { return Convert.ToInt32(o); }
-	}
-}
 
 namespace UnityScript.Lang
 {

@@ -75,13 +75,13 @@ public class Boost : MonoBehaviour
 		{
 			exhaust.enableEmission = true;
 			fire = false;
-			if ((bool)audio && !audio.isPlaying)
+			if (audio && !audio.isPlaying)
 				audio.Play();
 		}
 		else
 		{
 			exhaust.enableEmission = false;
-			if ((bool)audio)
+			if (audio)
 				audio.Stop();
 		}
 		// end starts once; the next enable allows it again.

@@ -45,13 +45,13 @@ public class HighScores_js : MonoBehaviour
 	public bool blockBadNames = true;
 	public TextAsset badNamesList;
 	public string existingNamePlayerPrefs = "playerName";
-	public Rect sendScoresOffsetRect = new Rect((float)450, (float)150, (float)250, (float)30);
-	public Rect getScoresOffsetRect = new Rect((float)450, (float)100, (float)100, (float)25);
-	public Rect scoreScopeOffsetRect = new Rect((float)300, (float)100, (float)100, (float)25);
-	public Rect messageOffsetBox = new Rect((float)450, (float)- 150, (float)250, (float)25);
-	public Rect localScoreOffsetRect = new Rect((float)450, (float)- 105, (float)250, (float)25);
-	public Rect serverScoreOffsetRect = new Rect((float)450, (float)- 60, (float)250, (float)40);
-	public Rect scoresListOffsetRect = new Rect((float)150, (float)150, (float)380, (float)350);
+	public Rect sendScoresOffsetRect = new Rect(450, 150, 250, 30);
+	public Rect getScoresOffsetRect = new Rect(450, 100, 100, 25);
+	public Rect scoreScopeOffsetRect = new Rect(300, 100, 100, 25);
+	public Rect messageOffsetBox = new Rect(450, -150, 250, 25);
+	public Rect localScoreOffsetRect = new Rect(450, -105, 250, 25);
+	public Rect serverScoreOffsetRect = new Rect(450, -60, 250, 40);
+	public Rect scoresListOffsetRect = new Rect(150, 150, 380, 350);
 	private Rect baseRect = new Rect(Screen.width * 0.5f, Screen.height * 0.5f, 100f, 100f);
 	private int year = 2012;
 	private int month = 9;
@@ -79,7 +79,7 @@ public class HighScores_js : MonoBehaviour
 		hsFm.AddField("mode", mode);
 		int i = 0;
 		Mode[] ary = tables;
-		int ary_length = ((System.Array)ary).Length;
+		int ary_length = ary.Length;
 		while (i < ary_length)
 		{
 			hsFm.AddField("table", ary[i].databaseName);
@@ -184,7 +184,7 @@ public class HighScores_js : MonoBehaviour
 		runningHsServer = 1;
 		status = "Running";
 		serverHighScores = new string[maxHighScores];
-		for (int i = 0; i < ((System.Array)serverHighScores).Length; i++)
+		for (int i = 0; i < serverHighScores.Length; i++)
 			serverHighScores[i] = "Loading....";
 		WWWForm hsFm = new WWWForm();
 		hsFm.AddField("table", table);
@@ -243,7 +243,7 @@ public class HighScores_js : MonoBehaviour
 		StartCoroutine_Auto(getUpgrade("T3MAXLVL", name));
 		StartCoroutine_Auto(getUpgrade("T4MAXLVL", name));
 		StartCoroutine_Auto(getUpgrade("HighestLevel", name));
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		while (pendingUpgrades > 0)
 			yield return null;
 		Application.LoadLevel(0);
@@ -251,12 +251,12 @@ public class HighScores_js : MonoBehaviour
 	}
 	public virtual IEnumerator saveUpgrade(string upgradeName, string userName, int level)
 	{
-		string hash = Md5.Md5Sum((string)userName + upgradeName + level + (string)secretKey1);
+		string hash = Md5.Md5Sum(userName + upgradeName + level + secretKey1);
 		string highscore_url = addUpgradeUrl + "userName=" + WWW.EscapeURL(userName) + "&upgradeName=" + upgradeName + "&level=" + level + "&hash=" + hash;
 		WWW hs_post = new WWW(highscore_url);
 		yield return hs_post;
 		if (!string.IsNullOrEmpty(hs_post.error))
-			print("There was an error posting the high score: " + (string)hs_post.error);
+			print("There was an error posting the high score: " + hs_post.error);
 		print("saveUpgrade");
 		yield break;
 	}
@@ -284,12 +284,12 @@ public class HighScores_js : MonoBehaviour
 	}
 	public virtual IEnumerator createUpgrade(string upgradeName, string userName, int level)
 	{
-		string hash = Md5.Md5Sum((string)userName + upgradeName + level + (string)secretKey1);
+		string hash = Md5.Md5Sum(userName + upgradeName + level + secretKey1);
 		string highscore_url = createUpgradeUrl + "userName=" + WWW.EscapeURL(userName) + "&upgradeName=" + upgradeName + "&level=" + level + "&hash=" + hash;
 		WWW hs_post = new WWW(highscore_url);
 		yield return hs_post;
 		if (!string.IsNullOrEmpty(hs_post.error))
-			print("There was an error posting the high score: " + (string)hs_post.error);
+			print("There was an error posting the high score: " + hs_post.error);
 		print("saveUpgrade");
 		yield break;
 	}
@@ -337,7 +337,7 @@ public class HighScores_js : MonoBehaviour
 		rsFm.AddField("hash", GetHash(name));
 		WWW rs = new WWW(registerUserURL, rsFm);
 		yield return rs;
-		print((string)rs.text + " : ");
+		print(rs.text + " : ");
 		string finalResult = string.Empty;
 		finalResult = rs.text;
 		if (finalResult.Equals("Already Used"))
@@ -405,8 +405,8 @@ public class HighScores_js : MonoBehaviour
 				status = "Registering User";
 				string finalResult = string.Empty;
 				string tables = string.Empty;
-				for (int i = 0; i < ((System.Array)difficultyModesSet).Length; i++)
-					if (i < ((System.Array)difficultyModesSet).Length - 1)
+				for (int i = 0; i < difficultyModesSet.Length; i++)
+					if (i < difficultyModesSet.Length - 1)
 						tables = tables + (difficultyModesSet[i].databaseName + " ");
 					else
 						tables = tables + difficultyModesSet[i].databaseName;
@@ -463,7 +463,7 @@ public class HighScores_js : MonoBehaviour
 		else
 			status = "Error Occured";
 		runningHsServer = 0;
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		SynchTable();
 		yield break;
 	}
@@ -487,7 +487,7 @@ public class HighScores_js : MonoBehaviour
 		byte[] inputBytes = System.Text.Encoding.ASCII.GetBytes(usedString + secretKey);
 		byte[] hash = md5.ComputeHash(inputBytes);
 		string sb = string.Empty;
-		for (int i = 0; i < ((System.Array)hash).Length; i++)
+		for (int i = 0; i < hash.Length; i++)
 			sb = sb + hash[i].ToString("x2");
 		return sb;
 	}
@@ -512,35 +512,35 @@ public class HighScores_js : MonoBehaviour
 			GUI.Box(new Rect(baseRect.x - messageOffsetBox.x, baseRect.y - messageOffsetBox.y, messageOffsetBox.width, messageOffsetBox.height), status);
 		if (!displayOptions.showSendScore)
 			return;
-		GUILayout.BeginArea(new Rect((float)(Screen.width / 2 - 210), (float)(Screen.height / 2 - 120), (float)270, (float)160));
-		GUILayout.BeginVertical((GUIStyle)"box");
+		GUILayout.BeginArea(new Rect(Screen.width / 2 - 210, Screen.height / 2 - 120, 270, 160));
+		GUILayout.BeginVertical("box");
 		GUILayout.Label("Log in or Register");
 		if (PlayerPrefs.GetString("registeredName") != string.Empty)
 			serverHighScoreName = PlayerPrefs.GetString("registeredName");
 		if (trackType == TrackingType.TrackProgress && PlayerPrefs.GetInt("nameRegistered") == 1)
 		{
-			GUILayout.BeginHorizontal((GUIStyle)"box");
+			GUILayout.BeginHorizontal("box");
 			GUILayout.Label("Logged In As:");
-			GUILayout.Label(serverHighScoreName, new GUILayoutOption[]{GUILayout.Width((float)148)});
+			GUILayout.Label(serverHighScoreName, GUILayout.Width(148));
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal((GUIStyle)"box");
+			GUILayout.BeginHorizontal("box");
 			GUILayout.Label("Enter Password:   ");
-			serverHighScorePassword = GUILayout.PasswordField(serverHighScorePassword, '*', 10, new GUILayoutOption[]{GUILayout.Width((float)134)});
+			serverHighScorePassword = GUILayout.PasswordField(serverHighScorePassword, '*', 10, GUILayout.Width(134));
 			GUILayout.EndHorizontal();
 		}
 		else
 		{
-			GUILayout.BeginHorizontal((GUIStyle)"box");
+			GUILayout.BeginHorizontal("box");
 			GUILayout.Label("Enter User Name:");
-			serverHighScoreName = GUILayout.TextField(serverHighScoreName, new GUILayoutOption[]{GUILayout.Width((float)125)});
+			serverHighScoreName = GUILayout.TextField(serverHighScoreName, GUILayout.Width(125));
 			GUILayout.EndHorizontal();
-			GUILayout.BeginHorizontal((GUIStyle)"box");
+			GUILayout.BeginHorizontal("box");
 			GUILayout.Label("Enter Password:   ");
-			serverHighScorePassword = GUILayout.PasswordField(serverHighScorePassword, '*', 10, new GUILayoutOption[]{GUILayout.Width((float)134)});
+			serverHighScorePassword = GUILayout.PasswordField(serverHighScorePassword, '*', 10, GUILayout.Width(134));
 			GUILayout.EndHorizontal();
 		}
-		GUILayout.BeginHorizontal((GUIStyle)"box");
-		if (GUILayout.Button("Log Out", new GUILayoutOption[]{GUILayout.Width((float)115)}))
+		GUILayout.BeginHorizontal("box");
+		if (GUILayout.Button("Log Out", GUILayout.Width(115)))
 		{
 			if (PlayerPrefs.GetInt("nameRegistered") == 1)
 			{
@@ -550,10 +550,10 @@ public class HighScores_js : MonoBehaviour
 				Application.LoadLevel(0);
 			}
 		}
-		if (GUILayout.Button("Register / Send", new GUILayoutOption[]{GUILayout.Width((float)115)}))
+		if (GUILayout.Button("Register / Send", GUILayout.Width(115)))
 			StartCoroutine(RegisterUser(serverHighScoreName, serverHighScorePassword, serverHighScoreEmail, PlayerPrefs.GetInt("Currency")));
 		GUILayout.EndHorizontal();
-		GUILayout.BeginVertical((GUIStyle)"box");
+		GUILayout.BeginVertical("box");
 		GUILayout.Label(status);
 		GUILayout.EndVertical();
 		GUILayout.EndVertical();
@@ -562,43 +562,43 @@ public class HighScores_js : MonoBehaviour
 	public virtual void EditorTools()
 	{
 		GUILayout.BeginHorizontal();
-		GUILayout.Label(string.Empty, new GUILayoutOption[]{GUILayout.Width((float)(Screen.width - 230))});
+		GUILayout.Label(string.Empty, GUILayout.Width(Screen.width - 230));
 		GUILayout.FlexibleSpace();
 		GUILayout.BeginVertical();
-		GUILayout.Space((float)100);
-		GUILayout.Box("CREATE", new GUILayoutOption[]{GUILayout.Width((float)200)});
-		if (GUILayout.Button("Create Tables", new GUILayoutOption[]{GUILayout.Width((float)200)}))
+		GUILayout.Space(100);
+		GUILayout.Box("CREATE", GUILayout.Width(200));
+		if (GUILayout.Button("Create Tables", GUILayout.Width(200)))
 			StartCoroutine(DatabaseTools(0, difficultyModes));
-		GUILayout.Box("MANAGE", new GUILayoutOption[]{GUILayout.Width((float)200)});
-		if (GUILayout.Button("Reset All " + difficultyModes[modeIndex].displayName, new GUILayoutOption[]{GUILayout.Width((float)200)}))
+		GUILayout.Box("MANAGE", GUILayout.Width(200));
+		if (GUILayout.Button("Reset All " + difficultyModes[modeIndex].displayName, GUILayout.Width(200)))
 			StartCoroutine(ResetHighScores(difficultyModes[modeIndex].databaseName, "Reset"));
-		if (GUILayout.Button("Delete All " + difficultyModes[modeIndex].displayName, new GUILayoutOption[]{GUILayout.Width((float)200)}))
+		if (GUILayout.Button("Delete All " + difficultyModes[modeIndex].displayName, GUILayout.Width(200)))
 			StartCoroutine(ResetHighScores(difficultyModes[modeIndex].databaseName, "Delete"));
-		if (GUILayout.Button("Delete Below Score: " + difficultyModes[modeIndex].displayName, new GUILayoutOption[]{GUILayout.Width((float)200)}))
+		if (GUILayout.Button("Delete Below Score: " + difficultyModes[modeIndex].displayName, GUILayout.Width(200)))
 			StartCoroutine(DatabaseTools(1, difficultyModes[modeIndex].databaseName));
 		GUILayout.BeginHorizontal();
-		GUILayout.Box(string.Empty + deleteScore, new GUILayoutOption[]{GUILayout.Width((float)50)});
-		deleteScore = Mathf.CeilToInt(GUILayout.HorizontalSlider((float)deleteScore, (float)1, (float)maxResetScore, new GUILayoutOption[]{GUILayout.Width((float)150)}));
+		GUILayout.Box(string.Empty + deleteScore, GUILayout.Width(50));
+		deleteScore = Mathf.CeilToInt(GUILayout.HorizontalSlider(deleteScore, 1, maxResetScore, GUILayout.Width(150)));
 		GUILayout.EndHorizontal();
-		if (GUILayout.Button("Delete Below Date: " + difficultyModes[modeIndex].displayName, new GUILayoutOption[]{GUILayout.Width((float)200)}))
+		if (GUILayout.Button("Delete Below Date: " + difficultyModes[modeIndex].displayName, GUILayout.Width(200)))
 			StartCoroutine(DatabaseTools(2, difficultyModes[modeIndex].databaseName));
 		GUILayout.BeginHorizontal();
-		GUILayout.Label(string.Empty + year, new GUILayoutOption[]{GUILayout.Width((float)30)});
-		year = Mathf.CeilToInt(GUILayout.HorizontalSlider((float)year, (float)2012, (float)2013, new GUILayoutOption[]{GUILayout.Width((float)30)}));
-		GUILayout.Label(string.Empty + month, new GUILayoutOption[]{GUILayout.Width((float)20)});
-		month = Mathf.CeilToInt(GUILayout.HorizontalSlider((float)month, (float)1, (float)12, new GUILayoutOption[]{GUILayout.Width((float)40)}));
-		GUILayout.Label(string.Empty + day, new GUILayoutOption[]{GUILayout.Width((float)20)});
-		day = Mathf.CeilToInt(GUILayout.HorizontalSlider((float)day, (float)1, (float)31, new GUILayoutOption[]{GUILayout.Width((float)40)}));
+		GUILayout.Label(string.Empty + year, GUILayout.Width(30));
+		year = Mathf.CeilToInt(GUILayout.HorizontalSlider(year, 2012, 2013, GUILayout.Width(30)));
+		GUILayout.Label(string.Empty + month, GUILayout.Width(20));
+		month = Mathf.CeilToInt(GUILayout.HorizontalSlider(month, 1, 12, GUILayout.Width(40)));
+		GUILayout.Label(string.Empty + day, GUILayout.Width(20));
+		day = Mathf.CeilToInt(GUILayout.HorizontalSlider(day, 1, 31, GUILayout.Width(40)));
 		GUILayout.EndHorizontal();
-		GUILayout.Box("TEST DATA", new GUILayoutOption[]{GUILayout.Width((float)200)});
-		if (GUILayout.Button("Null Registration", new GUILayoutOption[]{GUILayout.Width((float)200)}))
+		GUILayout.Box("TEST DATA", GUILayout.Width(200));
+		if (GUILayout.Button("Null Registration", GUILayout.Width(200)))
 		{
 			PlayerPrefs.SetInt("nameRegistered", 0);
 			PlayerPrefs.SetString("registeredName", string.Empty);
 		}
 		GUILayout.BeginHorizontal();
-		GUILayout.Box("Score: " + PlayerPrefs.GetInt(difficultyModes[modeIndex].playerPrefsName), new GUILayoutOption[]{GUILayout.Width((float)100)});
-		PlayerPrefs.SetInt(difficultyModes[modeIndex].playerPrefsName, Mathf.CeilToInt(GUILayout.HorizontalSlider((float)PlayerPrefs.GetInt(difficultyModes[modeIndex].playerPrefsName), (float)1, (float)maxResetScore, new GUILayoutOption[]{GUILayout.Width((float)100)})));
+		GUILayout.Box("Score: " + PlayerPrefs.GetInt(difficultyModes[modeIndex].playerPrefsName), GUILayout.Width(100));
+		PlayerPrefs.SetInt(difficultyModes[modeIndex].playerPrefsName, Mathf.CeilToInt(GUILayout.HorizontalSlider(PlayerPrefs.GetInt(difficultyModes[modeIndex].playerPrefsName), 1, maxResetScore, GUILayout.Width(100))));
 		GUILayout.EndHorizontal();
 		GUILayout.EndVertical();
 		GUILayout.EndHorizontal();

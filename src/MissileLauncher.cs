@@ -38,7 +38,7 @@ public class MissileLauncher : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		foreach (Missile old in missiles)
-			if ((bool)old && old.transform.parent == transform)
+			if (old && old.transform.parent == transform)
 				Destroy(old.gameObject);
 		missiles = new Missile[spots.Length];
 		for (int i = 0; i < spots.Length; i++)
@@ -58,7 +58,7 @@ public class MissileLauncher : MonoBehaviour
 		if (!target)
 			return;
 		foreach (Missile missile in missiles)
-			if ((bool)missile && missile.transform.parent == transform)
+			if (missile && missile.transform.parent == transform)
 			{
 				missile.Fire(target, transform.root.gameObject, damage, lifeSpan, trackAccuracy);
 				return;

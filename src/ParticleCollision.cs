@@ -19,13 +19,13 @@ public class ParticleCollision : MonoBehaviour
 	public virtual void OnParticleCollision(GameObject other)
 	{
 		Rigidbody whatIgot = other.transform.root.rigidbody;
-		if ((bool)whatIgot && whatIgot.tag == "Player")
+		if (whatIgot && whatIgot.tag == "Player")
 		{
 			CDamage script = (CDamage)whatIgot.GetComponent(typeof(CDamage));
 			// The shooter's root object is passed so the damage handler knows its source.
 			script.ParticleCollision(transform.root.gameObject, damage);
 		}
-		else if ((bool)whatIgot && whatIgot.tag == "Missile")
+		else if (whatIgot && whatIgot.tag == "Missile")
 		{
 			Missile script2 = (Missile)whatIgot.GetComponent(typeof(Missile));
 			script2.ParticleCollision(transform.root.gameObject, damage);

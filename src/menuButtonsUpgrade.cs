@@ -69,7 +69,7 @@ public class menuButtonsUpgrade : MonoBehaviour
 	{
 		loadingScreen = GameObject.Find("GuiCamera/LoadingBG");
 		clickEnter = GameObject.Find("clickEnter");
-		if ((bool)selectCar)
+		if (selectCar)
 		{
 			// The saved colour index is applied at once so the preview car matches the stored
 			// choice before any click.

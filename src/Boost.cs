@@ -46,10 +46,9 @@ public class Boost : MonoBehaviour
 
 	public virtual void Start()
 	{
-		CarSettings data = null;
 		// Charges are refilled on Start and on every enable, so each pickup starts full.
 		ammoCount = ammoCountMax;
-		data = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
+		CarSettings data = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
 		isPlayer = data.isPlayer;
 		if (isPlayer)
 		{

@@ -84,16 +84,14 @@ public class CDamage : MonoBehaviour {
 		//Out Check
 		if(healthBar.transform.localScale.x < 0)
 		{
-			Mine mineLogic  = null;
-			mineLogic = (Mine)collision.collider.gameObject.GetComponent("Mine");
+			Mine mineLogic = (Mine)collision.collider.gameObject.GetComponent("Mine");
 			Out(mineLogic.owner);
 		}
 	}
 	
 	if(collision.collider.gameObject.tag == "Missile")
 	{
-	Missile missileLogic  = null;
-	missileLogic = (Missile)collision.collider.gameObject.GetComponent("Missile");
+	Missile missileLogic = (Missile)collision.collider.gameObject.GetComponent("Missile");
 	
 	//If its your weapon - return
 	if(missileLogic.owner.transform.root.gameObject == this.gameObject)

@@ -66,10 +66,9 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
     public virtual void Start() {
         tiltB = UnityEngine.GameObject.Find("GuiCam/tiltBG");
         tiltD = UnityEngine.GameObject.Find("GuiCam/tiltDisplay");
-        var test = redundantSendTrack();
+        redundantSendTrack();
         rB = (UnityEngine.Rigidbody)transform.root.GetComponent(typeof(UnityEngine.Rigidbody));
-        CarSettings cs = null;
-        cs = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
+        CarSettings cs = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
         isPlayer = cs.isPlayer;
         if (isPlayer) {
             posDisplay = UnityEngine.GameObject.Find("PlaceDisplay").transform;
@@ -133,18 +132,14 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
         }
         place = 0;
         UnityEngine.GameObject[] playerPositions = UnityEngine.GameObject.FindGameObjectsWithTag("Position");
-        UnityEngine.GameObject player;
-        foreach(var player_loopVariable in playerPositions) {
-            player = player_loopVariable;
+        foreach(UnityEngine.GameObject player in playerPositions) {
             if (((CarPosition)player.gameObject.GetComponent(typeof(CarPosition))).position > position) place++;
         }
         if (pointCount == waypoints.length - 1) finishLine.collider.enabled = true;
         if (posDisplay) posDisplay.renderer.material.mainTexture = textures[place];
         if (warning) {
-            float M2FLength;
-            int M2FDisplay;
-            M2FLength = (transform.position - finishLine.transform.position).magnitude / 100;
-            M2FDisplay = UnityEngine.Mathf.FloorToInt(M2FLength) + 1;
+            float M2FLength = (transform.position - finishLine.transform.position).magnitude / 100;
+            int M2FDisplay = UnityEngine.Mathf.FloorToInt(M2FLength) + 1;
             fCountDownGOText.text = M2FDisplay + "00m to Finish";
         }
     }
@@ -171,14 +166,11 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
     }
     
     public virtual IEnumerator burnOut() {
-        CarSettings settingsM = null;
-        settingsM = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
+        CarSettings settingsM = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
         settingsM.externalInput = false;
-        CarControl carControl = null;
-        carControl = (CarControl)transform.root.GetComponent(typeof(CarControl));
+        CarControl carControl = (CarControl)transform.root.GetComponent(typeof(CarControl));
         carControl.readUserInput = false;
-        CarExternalInputMobileJoystick mobiJoy = null;
-        mobiJoy = (CarExternalInputMobileJoystick)transform.root.GetComponent(typeof(CarExternalInputMobileJoystick));
+        CarExternalInputMobileJoystick mobiJoy = (CarExternalInputMobileJoystick)transform.root.GetComponent(typeof(CarExternalInputMobileJoystick));
         if (mobiJoy) mobiJoy.enabled = false;
         carVisual.enabled = true;
         if (place == 0) {
@@ -214,8 +206,7 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
         CarPosition playerPos = (CarPosition)playerPosMain.GetComponent(typeof(CarPosition));
         int placeplusone = playerPos.place + 1;
         int bonusGems = 0;
-        CarGemPickUp playerGem = null;
-        playerGem = (CarGemPickUp)playerPosMain.GetComponent("CarGemPickUp");
+        CarGemPickUp playerGem = (CarGemPickUp)playerPosMain.GetComponent("CarGemPickUp");
         playerPos = (CarPosition)playerPosMain.GetComponent("CarPosition");
         float multiplier = (UnityEngine.PlayerPrefs.GetInt("AILevel") + 1) * 0.1f + 1;
         fCountDownGOText.text = string.Empty;
@@ -249,8 +240,7 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
     
     public virtual void changeCamera() {
         var mainCamera = UnityEngine.GameObject.FindWithTag("MainCamera");
-        CameraControl cameraScript = null;
-        cameraScript = (CameraControl)mainCamera.GetComponent("CameraControl");
+        CameraControl cameraScript = (CameraControl)mainCamera.GetComponent("CameraControl");
         cameraScript.Target = transform.root;
         cameraScript.Target2 = transform.root;
         cameraScript.SwitchTo(2);
@@ -395,15 +385,11 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
     }
     
     public virtual UnityEngine.Vector3 getNextWaypoint() {
-        UnityEngine.Vector3 position6;
-        if ((currentWaypoint - 6) <= 0) position6 = ((UnityEngine.Transform)waypoints[1]).transform.position; else position6 = ((UnityEngine.Transform)waypoints[currentWaypoint - 6]).transform.position;
-        return position6;
+        if ((currentWaypoint - 6) <= 0) return ((UnityEngine.Transform)waypoints[1]).transform.position; else return ((UnityEngine.Transform)waypoints[currentWaypoint - 6]).transform.position;
     }
     
     public virtual UnityEngine.Vector3 getLastWaypoint() {
-        UnityEngine.Vector3 position7;
-        if ((currentWaypoint - 7) <= 0) position7 = ((UnityEngine.Transform)waypoints[0]).transform.position; else position7 = ((UnityEngine.Transform)waypoints[currentWaypoint - 7]).transform.position;
-        return position7;
+        if ((currentWaypoint - 7) <= 0) return ((UnityEngine.Transform)waypoints[0]).transform.position; else return ((UnityEngine.Transform)waypoints[currentWaypoint - 7]).transform.position;
     }
     
     public virtual void Main() {

@@ -20,8 +20,7 @@ public class CarPowerUps : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        CarSettings carSettings;
-        carSettings = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
+        CarSettings carSettings = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
         isPlayer = carSettings.isPlayer;
 
         if (isPlayer)

@@ -78,11 +78,9 @@ public class HighScores_js : MonoBehaviour
 		WWWForm hsFm = new WWWForm();
 		hsFm.AddField("mode", mode);
 		int i = 0;
-		Mode[] ary = tables;
-		int ary_length = ary.Length;
-		while (i < ary_length)
+		while (i < tables.Length)
 		{
-			hsFm.AddField("table", ary[i].databaseName);
+			hsFm.AddField("table", tables[i].databaseName);
 			WWW hs = new WWW(DatabaseToolsURL, hsFm);
 			yield return hs;
 			if (hs.text.Equals("Created"))
@@ -338,8 +336,7 @@ public class HighScores_js : MonoBehaviour
 		WWW rs = new WWW(registerUserURL, rsFm);
 		yield return rs;
 		print(rs.text + " : ");
-		string finalResult = string.Empty;
-		finalResult = rs.text;
+		string finalResult = rs.text;
 		if (finalResult.Equals("Already Used"))
 		{
 			runningHsServer = 0;

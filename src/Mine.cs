@@ -48,8 +48,7 @@ public class Mine : MonoBehaviour
 		// The collider and rigidbody are added only after 0.3 s, so the mine does not hit its
 		// launching car at once.
 		yield return new WaitForSeconds(0.3f);
-		SphereCollider collider = null;
-		collider = (SphereCollider)gameObject.AddComponent("SphereCollider");
+		gameObject.AddComponent("SphereCollider");
 		gameObject.AddComponent("Rigidbody");
 		rigidbody.constraints = RigidbodyConstraints.FreezeRotation;
 		fire = true;

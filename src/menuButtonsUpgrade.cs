@@ -122,8 +122,6 @@ public class menuButtonsUpgrade : MonoBehaviour
 		clickEnter.audio.Play();
 		if (startRace)
 		{
-			int track;
-			int route;
 			// The loading screen is moved to the origin to show it before the level load blocks.
 			Vector3 pos = loadingScreen.transform.localPosition;
 			pos.x = 0;
@@ -131,8 +129,8 @@ public class menuButtonsUpgrade : MonoBehaviour
 			pos = loadingScreen.transform.localPosition;
 			pos.y = 0;
 			loadingScreen.transform.localPosition = pos;
-			track = PlayerPrefs.GetInt("Track");
-			route = PlayerPrefs.GetInt("Route");
+			int track = PlayerPrefs.GetInt("Track");
+			int route = PlayerPrefs.GetInt("Route");
 			// Only track 0 loads a scene here; other track values leave the menu in place.
 			if (track == 0)
 				Application.LoadLevel(2);

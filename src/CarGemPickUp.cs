@@ -33,7 +33,7 @@ public class CarGemPickUp : MonoBehaviour
 	
 	public virtual void OnTriggerEnter( Collider other ) 
 	{
-		if((other.tag == "Gem") && (!(Time.time <= nextCollect))){
+		if((other.tag == "Gem") && (Time.time > nextCollect)){
 			nextCollect = Time.time + collectRate;
 			other.gameObject.SetActiveRecursively(false);
 			

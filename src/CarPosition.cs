@@ -275,12 +275,12 @@ public class CarPosition  : UnityEngine.MonoBehaviour {
 
     public virtual System.String redundantSendTrack() {
         if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 0) return "Bridge_Bay"; else if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 1) return "Mud_River"; else if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 2) return "Calabash"; else if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 3) return "Dirt_Creek";
-        return default(System.String);
+        return null;
     }
 
     public virtual int sendTrack() {
         if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 0) return 0; else if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 1) return 1; else if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 2) return 2; else if (UnityEngine.PlayerPrefs.GetInt("Track") == 0 && UnityEngine.PlayerPrefs.GetInt("Route") == 3) return 3;
-        return default(int);
+        return 0;
     }
 
     public virtual bool processWin() {

@@ -34,7 +34,7 @@ public class CarPowerUps : MonoBehaviour
     {
         // Time.time must be past nextCollect, so a second trigger within 0.01 seconds of a pickup
         // is ignored.
-        if (other.tag == "PickUp" && !(Time.time <= nextCollect))
+        if (other.tag == "PickUp" && Time.time > nextCollect)
         {
             nextCollect = Time.time + collectRate;
 

@@ -30,7 +30,7 @@ public class GemCollector : MonoBehaviour
 	{
 
 		// A gem touched within 0.01 s of the last pickup is skipped and stays active.
-		if((other.tag == "Gem") && (!(Time.time <= nextCollect))){
+		if((other.tag == "Gem") && (Time.time > nextCollect)){
 			nextCollect = Time.time + collectRate;
 			// Deactivating first stops the same gem triggering again.
 			other.gameObject.SetActiveRecursively(false);

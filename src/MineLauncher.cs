@@ -65,7 +65,7 @@ public class MineLauncher : MonoBehaviour
 	{
 		// Calls are ignored until fireRate seconds have passed since the last accepted shot, 0.2 s
 		// by default.
-		if (!(Time.time <= nextFire))
+		if (Time.time > nextFire)
 		{
 			nextFire = Time.time + fireRate;
 			// Mines are released in order A to D; once all four have fired, later calls only reset

@@ -29,7 +29,7 @@ public class CarExternalInputAI : CarExternalInput
 	
 	//check if stuck	
 	float respawnRate = 4;
-	private float nextFire ;
+	private float nextStuckCheck ;
 	
 	//waypoints
 	public Transform m_Car;
@@ -54,7 +54,7 @@ public class CarExternalInputAI : CarExternalInput
 	public virtual void OnEnable ()
 	{
 		// Each enable restarts the stuck check window so a fresh car is not reset at once.
-		nextFire = Time.time + respawnRate;
+		nextStuckCheck = Time.time + respawnRate;
 	}
 	
 	public override void Awake()
@@ -63,7 +63,7 @@ public class CarExternalInputAI : CarExternalInput
 		
 		settingsM = (CarSettings)transform.root.GetComponent(typeof(CarSettings));
 		
-		nextFire = Time.time + respawnRate;
+		nextStuckCheck = Time.time + respawnRate;
 	
 		// Waypoints are filled half a second later, so the arrays are empty until then.
 		StartCoroutine(GetWaypoints());
@@ -137,9 +137,9 @@ public class CarExternalInputAI : CarExternalInput
 	//Chal car check if stuck
 	public virtual void CheckIfStuck()
 	{
-		if(Time.time > nextFire)
+		if(Time.time > nextStuckCheck)
 		{
-			nextFire = Time.time + respawnRate;
+			nextStuckCheck = Time.time + respawnRate;
 			
 			// Stuck means no waypoint was reached during the last respawnRate seconds, 4 by
 			// default.

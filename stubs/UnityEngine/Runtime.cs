@@ -1,6 +1,5 @@
 // Stand-in for the engine's scripting runtime (UnityScript.Lang), which can't be had here: the
 // helpers that the scripts converted from UnityScript call.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
